@@ -71,28 +71,28 @@ public class AudioManager : MonoBehaviour {
     public AudioClip[] GetThreeRandomClips(){
 
         AudioClip[] returnClips = new AudioClip[3];
-        int rand = Random.Range(0, 4);
+        int rand = Random.Range(0, 5);
 
 
         returnClips[0] = audioArray[rand];
 
-        rand = Random.Range(0,4);
+        rand = Random.Range(0,5);
 
         if (audioArray[rand] == returnClips[0])
         {
-            rand = Random.Range(0, 4);
+            rand = Random.Range(0, 5);
         }
 
         returnClips[1] = audioArray[rand];
-        rand = Random.Range(0, 4);
+        rand = Random.Range(0, 5);
 
         if ((audioArray[rand] != returnClips[0]) && (audioArray[rand] != returnClips[1]))
         {
-            returnClips[1] = audioArray[rand];
+            returnClips[2] = audioArray[rand];
         }
         else {
 
-            rand = Random.Range(0, 4);
+            rand = Random.Range(0, 5);
 
         }
 
@@ -108,8 +108,8 @@ public class AudioManager : MonoBehaviour {
     public AudioClip GetRandomClip()
     {
         // The integer overload of Random.Range excludes its upper bound, so this yields an index
-        // from 0 to 3.
-        int rand = Random.Range(0, 4);
+        // from 0 to 4.
+        int rand = Random.Range(0, 5);
 
         return audioArray[rand];
 

@@ -46,14 +46,15 @@ public class CameraMovement : MonoBehaviour {
 			// = 0.5 after one second.
 			float t = distTravelled / dist;
 
-			if(Vector3.Distance(transform.position, target) <= t){
+			if(t >= 1.0f){
 				transform.position = target;
 				isMoving = false;
 
-				}
+				}else{
 
 			Debug.Log("Moving Camera!");
 			transform.position = Vector3.Lerp(startPos, target, t);
+				}
 
 			}
 		

@@ -199,8 +199,7 @@ private Color backgroundColor;
 
 
 	/// <summary>
-	/// The background object stays. Only its stored colour goes back to black, and the renderer
-	/// shows its old colour until SetColor runs.
+	/// The background object stays. Only its colour goes back to black.
 	/// </summary>
 	public void Reset(){
 
@@ -222,7 +221,7 @@ private Color backgroundColor;
 		}
 		audioTracks.Clear ();
 
-		this.backgroundColor = Color.black;
+		SetColor (Color.black);
 
 		}
 

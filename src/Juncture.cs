@@ -260,6 +260,8 @@ public class Juncture : MonoBehaviour {
 				AmbLine.transform.parent = this.transform;
 				
 				line.Init(junc.gameObject.transform.position);
+
+				line.SetComplimentaryColor(comp.Background.renderer.material.color);
 				
 				lines.Add(line);
 
