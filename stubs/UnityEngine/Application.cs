@@ -36,7 +36,8 @@ namespace UnityEngine {
 			}
 			Time.time += 0.02f;
 			Input.NextFrame();
-			for (var unstarted = Scripts().Where(b => !b.started).ToList(); unstarted.Count > 0; unstarted = Scripts().Where(b => !b.started).ToList()) {
+			List<MonoBehaviour> unstarted;
+			while ((unstarted = Scripts().Where(b => !b.started).ToList()).Count > 0) {
 				foreach (var b in unstarted) {
 					b.started = true;
 					b.Send("Start");
