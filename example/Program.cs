@@ -8,9 +8,10 @@ using Object = UnityEngine.Object;
 Scenes.Start();
 Show();
 for (string line; !Application.quitRequested && (line = Console.ReadLine()) != null;) {
-	string name = Enum.GetNames<KeyCode>().FirstOrDefault(key => key.Equals(line.Trim(), StringComparison.OrdinalIgnoreCase));
+	string typed = line.Trim();
+	string name = Enum.GetNames<KeyCode>().FirstOrDefault(key => key.Equals(typed, StringComparison.OrdinalIgnoreCase));
 	if (name == null) {
-		Console.WriteLine($"'{line.Trim()}' is no key");
+		Console.WriteLine($"'{typed}' is no key");
 		continue;
 	}
 	Scenes.Press(Enum.Parse<KeyCode>(name));

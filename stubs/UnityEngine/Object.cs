@@ -25,22 +25,23 @@ namespace UnityEngine {
 			var map = new Dictionary<Object, Object>();
 			var copy = ((GameObject)original).Copy(map);
 			foreach (var pair in map) {
-				if (pair.Key is Component c && c is not Transform) {
-					for (var t = c.GetType(); t != typeof(Component); t = t.BaseType) {
-						foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-							if (f.IsPublic || f.IsDefined(typeof(SerializeField))) {
-								var value = f.GetValue(c);
-								if (value is Object o && map.TryGetValue(o, out var mapped)) value = mapped;
-								else if (value is Array array) value = array.Clone();
-								f.SetValue(pair.Value, value);
-							}
-						}
-					}
-				}
+				if (pair.Key is Component c && c is not Transform) CopyFields(c, (Component)pair.Value, map);
 			}
 			copy.transform.position = position;
 			copy.Enter();
 			return copy;
+		}
+
+		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map) {
+			for (var t = from.GetType(); t != typeof(Component); t = t.BaseType) {
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+					var value = f.GetValue(from);
+					if (value is Object o && map.TryGetValue(o, out var mapped)) value = mapped;
+					else if (value is Array array) value = array.Clone();
+					f.SetValue(to, value);
+				}
+			}
 		}
 
 		/// <summary>Destroys the object and its children at the end of the frame.</summary>
