@@ -132,13 +132,14 @@ private Color backgroundColor;
 	}
 
 	/// <summary>
+	/// Counts in units of 0 to 255, as do bgTotal and the amounts; the colour set is 0 to 1.
 	/// bgTotal comes from the colour before this change. A non-positive amount becomes 25, and any
 	/// type other than r, g or b sets cyan. Example from black with 'r': r goes to 25, then 50; at
 	/// a total of 50 the light branch gives r 65, g -10, b -10.
 	/// </summary>
 	public void AlterColor(char type, float amount){
 
-		Color color = backgroundColor;
+		Color color = backgroundColor * 255.0f;
 		bool isLight = false;
 
 		bgTotal = color.r + color.g + color.b;
@@ -189,11 +190,11 @@ private Color backgroundColor;
 			
 		} else {
 
-			color = Color.cyan;
+			color = Color.cyan * 255.0f;
 
 				}
 
-		SetColor (color);
+		SetColor (color / 255.0f);
 
 		}
 

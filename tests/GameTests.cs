@@ -99,11 +99,11 @@ public class GameTests {
 	[Fact]
 	public void RedTwiceDarkensThenTheLightBranchTakesOver() {
 		Press(DownArrow, DownArrow, RightArrow, UpArrow, UpArrow);
-		Assert.Equal(new Color(25, 0, 0), Background);
+		Assert.Equal(new Color(25, 0, 0, 255) / 255, Background);
 		Press(UpArrow, UpArrow);
-		Assert.Equal(new Color(50, 0, 0), Background);
+		Assert.Equal(new Color(50, 0, 0, 255) / 255, Background);
 		Press(UpArrow, UpArrow);
-		Assert.Equal(new Color(65, -10, -10), Background);
+		Assert.Equal(new Color(65, -10, -10, 255) / 255, Background);
 	}
 
 	[Fact]
@@ -191,7 +191,7 @@ public class GameTests {
 		Press(DownArrow, DownArrow);
 		Composition comp = Game.GetActiveComp();
 		comp.AlterColor('g', 0);
-		Assert.Equal(new Color(0, 25, 0), Background);
+		Assert.Equal(new Color(0, 25, 0, 255) / 255, Background);
 		comp.AlterColor('q', 25);
 		Assert.Equal(Color.cyan, Background);
 
@@ -216,7 +216,7 @@ public class GameTests {
 	public void ABrightBackgroundDarkensParticlesAndTurnsLinesBlue() {
 		Press(DownArrow, DownArrow);
 		Composition comp = Game.GetActiveComp();
-		comp.SetColor(new Color(100, 10, 0));
+		comp.SetColor(new Color(100, 10, 0, 255) / 255);
 		comp.AlterColor('r', 25);
 		Material mat = new Material();
 		comp.AddParticles();

@@ -98,7 +98,7 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>Components are not clamped: the scripts count in units of 25.</summary>
+	/// <summary>Components run from 0 to 1 and are not clamped.</summary>
 	public struct Color {
 
 		public float r, g, b, a;
@@ -114,6 +114,9 @@ namespace UnityEngine {
 		public static Color blue => new Color(0, 0, 1);
 		public static Color cyan => new Color(0, 1, 1);
 		public static Color white => new Color(1, 1, 1);
+
+		public static Color operator *(Color c, float f) => new Color(c.r * f, c.g * f, c.b * f, c.a * f);
+		public static Color operator /(Color c, float f) => new Color(c.r / f, c.g / f, c.b / f, c.a / f);
 
 		public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
 	}
