@@ -60,9 +60,7 @@ private Color backgroundColor;
 
 	public void AddParticles(){
 
-		Vector3 zoomZero;
-
-		zoomZero = new Vector3 (GameController.MainCam.transform.position.x, GameController.MainCam.transform.position.y, 0.0f);
+		Vector3 zoomZero = new Vector3 (GameController.MainCam.transform.position.x, GameController.MainCam.transform.position.y, 0.0f);
 		newParticle = Instantiate (particlePrefab, zoomZero, Quaternion.identity) as GameObject;
 		ambientParticle = newParticle.GetComponent<AmbientParticle>();
 		newParticle.transform.parent = GameController.MainCam.transform;

@@ -146,10 +146,9 @@ public class GameController : MonoBehaviour {
 
 		ActiveJunc = newJunc;
 
-		Vector3 newTransform;
-		newTransform = new Vector3 (ActiveJunc.gameObject.transform.position.x, ActiveJunc.gameObject.transform.position.y, -10.0f);
+		Vector3 target = new Vector3 (ActiveJunc.gameObject.transform.position.x, ActiveJunc.gameObject.transform.position.y, -10.0f);
 
-		mainMove.Move (newTransform);
+		mainMove.Move (target);
 
 
 	}
