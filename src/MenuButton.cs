@@ -77,14 +77,14 @@ public class MenuButton : MonoBehaviour {
 				line.Init(playButton.transform.position);
 
 				GameObject AmbCredLine = Instantiate(linePrefab, this.transform.position, Quaternion.identity) as GameObject;
-				AmbientLine cred = AmbCredLine.GetComponent<AmbientLine>();
+				AmbientLine credLine = AmbCredLine.GetComponent<AmbientLine>();
 				AmbCredLine.transform.parent = this.transform;
-				cred.Init(creditsButton.transform.position);
+				credLine.Init(creditsButton.transform.position);
 
 				GameObject AmbQuitLine = Instantiate(linePrefab, this.transform.position, Quaternion.identity) as GameObject;
-				AmbientLine qu = AmbQuitLine.GetComponent<AmbientLine>();
+				AmbientLine quitLine = AmbQuitLine.GetComponent<AmbientLine>();
 				AmbQuitLine.transform.parent = this.transform;
-				qu.Init(quitButton.transform.position);
+				quitLine.Init(quitButton.transform.position);
 
 				play.ShowThings();
 				credits.ShowThings();
